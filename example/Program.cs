@@ -51,7 +51,7 @@ GameObject Find(string name) => Engine.Objects.FindLast(o => o.name == name);
 T Add<T>(string name, params object[] fields) where T : Component
 {
 	var component = (Find(name) ?? new GameObject(name)).AddComponent<T>();
-	for (var i = 0; i < fields.Length; i += 2) Engine.Set(component, (string)fields[i], fields[i + 1]);
+	Engine.Set(component, fields);
 	return component;
 }
 
@@ -66,12 +66,11 @@ void Call(GameObject target, string method, string[] args)
 
 void Popup()
 {
-	var buttons = new[] { "Yes", "No", "Rate" }.Select(name => new GameObject(name, typeof(Button))).ToArray();
+	var buttons = new[] { "Yes", "No", "Rate" }.Select(name => new GameObject(name).AddComponent<Button>()).ToArray();
 	var clip = new AnimationClip { length = 0.5f };
-	new GameObject("PreClosePopup");
-	Add<PreClosePopup>("PreClosePopup", "_showClip", clip, "_hideClip", clip, "_btnYes", buttons[0].GetComponent<Button>(),
-		"_btnNo", buttons[1].GetComponent<Button>(), "_btnRate", buttons[2].GetComponent<Button>())
-		.Initialise(() => Debug.Log("Yes chosen"), () => Debug.Log("No chosen"), () => Debug.Log("Rate chosen"));
+	var popup = new GameObject("PreClosePopup").AddComponent<PreClosePopup>();
+	Engine.Set(popup, "_showClip", clip, "_hideClip", clip, "_btnYes", buttons[0], "_btnNo", buttons[1], "_btnRate", buttons[2]);
+	popup.Initialise(() => Debug.Log("Yes chosen"), () => Debug.Log("No chosen"), () => Debug.Log("Rate chosen"));
 }
 
 void Show()

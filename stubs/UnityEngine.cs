@@ -70,8 +70,7 @@ namespace UnityEngine
 
 		public void StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
 
-		public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)GetType()
-			.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null), methodName);
+		public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Send(this, methodName), methodName);
 
 		public void StopCoroutine(string methodName) => Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName);
 
@@ -242,7 +241,8 @@ namespace UnityEngine
 
 		public static void Run(float seconds)
 		{
-			for (var t = 0f; t < seconds - 1e-4f; t += FrameLength) Frame();
+			// Counts each frame's own length, taken before the frame runs: a frame may change the frame rate.
+			for (var t = 0f; t < seconds - 1e-4f; Frame()) t += FrameLength;
 		}
 
 		/// <summary>The key or mouse button (KeyCode.Mouse0) goes down in the next frame, which runs.</summary>
@@ -262,9 +262,13 @@ namespace UnityEngine
 			if (button.interactable && button.gameObject.activeSelf) button.onClick.Invoke();
 		}
 
-		/// <summary>Sets a field as scene data would, [SerializeField] private ones included.</summary>
-		public static void Set(object target, string field, object value) =>
-			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+		/// <summary>Sets fields as scene data would, [SerializeField] private ones included: name, value, name, value...</summary>
+		public static void Set(object target, params object[] fieldsAndValues)
+		{
+			for (var i = 0; i < fieldsAndValues.Length; i += 2)
+				target.GetType().GetField((string)fieldsAndValues[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					.SetValue(target, fieldsAndValues[i + 1]);
+		}
 
 		public static void Reset()
 		{
@@ -281,7 +285,7 @@ namespace UnityEngine
 			IAS_Manager.Instance = new IAS_Manager();
 		}
 
-		internal static void Send(Component c, string message, params object[] args) =>
+		internal static object Send(Component c, string message, params object[] args) =>
 			c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, args);
 
 		internal static void Step(Routine r)

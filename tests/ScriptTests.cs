@@ -15,7 +15,7 @@ public class ScriptTests
 	static T Add<T>(params object[] fields) where T : Component
 	{
 		var component = new GameObject(typeof(T).Name).AddComponent<T>();
-		for (var i = 0; i < fields.Length; i += 2) Engine.Set(component, (string)fields[i], fields[i + 1]);
+		Engine.Set(component, fields);
 		return component;
 	}
 
