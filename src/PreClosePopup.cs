@@ -13,6 +13,7 @@ public class PreClosePopup : MonoBehaviour
 	[SerializeField] private Button _btnRate;
 
 	private Animator _animator;
+	private bool _hiding;
 
 	public PreClosePopup()
 	{
@@ -35,6 +36,9 @@ public class PreClosePopup : MonoBehaviour
 
 	IEnumerator action(System.Action afterAnimation)
 	{
+		if (_hiding)
+			yield break;
+		_hiding = true;
 		// Afterwards play is frozen at zero; WaitForSeconds uses scaled time, so it must be
 		// restored before the hide wait.
 		Time.timeScale = 1;
@@ -55,7 +59,8 @@ public class PreClosePopup : MonoBehaviour
 		yield return new WaitForSeconds(_showClip.length);
 		
 		// Paused only after the show clip finishes, because the wait uses scaled time.
-		Time.timeScale = 0;
+		if (!_hiding)
+			Time.timeScale = 0;
 	}
 	
 	private void Start()

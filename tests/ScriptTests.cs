@@ -176,12 +176,12 @@ public class ScriptTests
 	[Fact]
 	public void PreClosePopupHidesThenCallsBackThenIsDestroyed()
 	{
-		var expected = new[] { "Yes", "No", "Rate", "No" };
-		for (var i = 0; i < 4; i++)
+		var expected = new[] { "Yes", "No", "Rate", "No", "No" };
+		for (var i = 0; i < 5; i++)
 		{
 			var chosen = new List<string>();
 			var (popup, buttons) = Popup(chosen);
-			Engine.Run(1);
+			Engine.Run(i < 4 ? 1 : 0.2f);
 			if (i < 3) Engine.Click(buttons[i]);
 			else popup.Dismiss();
 			Assert.Equal(1, Time.timeScale);
