@@ -58,8 +58,8 @@ public class AdmobManager : MonoBehaviour
     {
         AdmobAd.Instance().Init(_bannerID, _interstitialID);
         // Handlers are attached before the first load request so its result is caught.
-        AdmobAdAgent.OnReceiveAdInterstitial += new AdmobAdAgent.OnReceiveAdInterstitial_Delegate(OnInterstisialsLoaded);
-        AdmobAdAgent.OnFailedToReceiveAdInterstitial += new AdmobAdAgent.OnFailedToReceiveAdInterstitial_Delegate(OnFailedToReceiveAdInterstitial);
+        AdmobAdAgent.OnReceiveAdInterstitial += OnInterstisialsLoaded;
+        AdmobAdAgent.OnFailedToReceiveAdInterstitial += OnFailedToReceiveAdInterstitial;
         AdmobAd.Instance().LoadInterstitialAd(true);
         AdmobAd.Instance().LoadBannerAd(AdmobAd.BannerAdType.SmartBanner, AdmobAd.AdLayout.TopCenter, true);
     }
