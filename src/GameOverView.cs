@@ -5,10 +5,6 @@ public class GameOverView : MonoBehaviour
 {
 	[SerializeField] private Text _reasonText;
 	
-	public GameOverView()
-	{
-	}
-
 	/// <summary>
 	/// Sets the label text only and leaves the view's visibility unchanged.
 	/// </summary>

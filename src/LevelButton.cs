@@ -25,10 +25,6 @@ public class LevelButton : MonoBehaviour
 		}
 	}
 
-	public LevelButton()
-	{
-	}
-	
 	/// <summary>
 	/// Each call adds another listener, so calling twice runs the handler twice per click.
 	/// </summary>

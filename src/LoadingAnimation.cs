@@ -9,10 +9,6 @@ public class LoadingAnimation : MonoBehaviour
 
 	private int dotFlag ; 
 
-	public LoadingAnimation()
-	{
-	}
-
 	public void Play()
 	{
 		// Started by name so that Stop can halt it by the same name.

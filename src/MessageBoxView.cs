@@ -9,10 +9,6 @@ public class MessageBoxView : MonoBehaviour
 
 	private CanvasGroup _canvasGroup;
 	
-	public MessageBoxView()
-	{
-	}
-	
 	/// <summary>
 	/// Calling this before Start runs fails, because Start fetches the canvas group.
 	/// </summary>

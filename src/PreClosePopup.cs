@@ -15,10 +15,6 @@ public class PreClosePopup : MonoBehaviour
 	private Animator _animator;
 	private bool _hiding;
 
-	public PreClosePopup()
-	{
-	}
-
 	public void Initialise(System.Action OnYesButtonClicked, System.Action OnNoButtonClicked, System.Action OnRateButtonClicked)
 	{
 		_btnNo.onClick.AddListener(() => { StartCoroutine(action(OnNoButtonClicked)); });

@@ -10,10 +10,6 @@ public class RefuelView : MonoBehaviour
 	private float _timer;
 	private bool _update;
 	
-	public RefuelView()
-	{
-	}
-
 	public void StartRefuel()
 	{
 		_update = true;
