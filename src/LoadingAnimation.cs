@@ -7,7 +7,7 @@ public class LoadingAnimation : MonoBehaviour
 	[SerializeField] private string defaultText;
 	[SerializeField] private UnityEngine.UI.Text text;
 
-	private int dotFlag ; 
+	private int dotCount;
 
 	public void Play()
 	{
@@ -24,17 +24,17 @@ public class LoadingAnimation : MonoBehaviour
 
 		while (true) {
 			yield return new WaitForSeconds (dotChangeDelay);
-			dotFlag++;
+			dotCount++;
 
 			// Cycles one, two, three dots, then none, waiting dotChangeDelay before each step.
-			if (dotFlag == 1)
+			if (dotCount == 1)
 				text.text = defaultText + ".";
-			else if (dotFlag == 2)
+			else if (dotCount == 2)
 				text.text  = defaultText + "..";
-			else if (dotFlag == 3)
+			else if (dotCount == 3)
 				text.text = defaultText + "...";
 			else {
-				dotFlag = 0;
+				dotCount = 0;
 				text.text = defaultText;
 			}
 		}
